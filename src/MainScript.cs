@@ -539,6 +539,7 @@ public class MainScript : MonoBehaviour
                     if (monkeys.transform.position.x > treeList[1].transform.position.x)
                     {
                         isRotated = false;
+                        isTouchEnd = true;
                         monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[bgIndex] + "Stand");
                         camXPos = treeList[1].transform.position.x + 2.42f;
                     }
@@ -811,12 +812,7 @@ public class MainScript : MonoBehaviour
                 Camera.main.transform.position = originalCamPos + UnityEngine.Random.insideUnitSphere * magnitude;
                 yield return null;
             }
-            // The camera is put back only when sound is on. With sound off it keeps its last
-            // shaken offset.
-            if (Constnt.getSound() != 0)
-            {
-                Camera.main.transform.position = originalCamPos;
-            }
+            Camera.main.transform.position = originalCamPos;
         }
     }
     //*********************************************
@@ -969,6 +965,7 @@ public class MainScript : MonoBehaviour
     {
         Debug.LogError("Request banner");
         GoogleMobileAd.Init();      
+        bannerView = GoogleMobileAd.CreateAdBanner();
     }
 
 
