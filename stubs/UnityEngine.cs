@@ -377,9 +377,10 @@ namespace UnityEngine
             {
                 foreach (GameObject o in Engine.scene)
                 {
-                    if (o.GetComponent<Camera>() != null)
+                    Camera camera = o.GetComponent<Camera>();
+                    if (camera != null)
                     {
-                        return o.GetComponent<Camera>();
+                        return camera;
                     }
                 }
                 return null;

@@ -28,7 +28,13 @@ public class GameTests
     static void Run(string command) => Assert.StartsWith("[", Host.Run(command));
     static string Anim() => G.monkeys.transform.GetChild(0).GetComponent<Animator>().state;
     static List<GameObject> Trees() => (List<GameObject>)Host.Field("treeList");
-    static GameObject Banana(int i) => (GameObject)((IList)Host.Field("bananaL"))[i].GetType().GetField("banana").GetValue(((IList)Host.Field("bananaL"))[i]);
+
+    static GameObject Banana(int i)
+    {
+        object dto = ((IList)Host.Field("bananaL"))[i];
+        return (GameObject)dto.GetType().GetField("banana").GetValue(dto);
+    }
+
     static float PoleLength() => 8 * G.poleSprite.transform.localScale.y;
     static GoogleMobileAdBanner Banner() => (GoogleMobileAdBanner)Host.Field("bannerView");
 
@@ -46,6 +52,16 @@ public class GameTests
         int n = (int)Math.Round((next.center.x + offset + halves * next.extents.x - start) / 0.12f);
         Run("hold " + n);
         return n;
+    }
+
+    // The tenth crossing unlocks bananas: popup 0 opens and the game pauses.
+    static void OpenPopUpZero()
+    {
+        Host.Load();
+        Play();
+        G.score = 9;
+        Aim(0);
+        Run("wait 20");
     }
 
     static void Die()
@@ -157,11 +173,7 @@ public class GameTests
     [Fact]
     public void BananasUnlockAtTenThenCountWhenHitAndRiseWhenMissed()
     {
-        Host.Load();
-        Play();
-        G.score = 9;
-        Aim(0);
-        Run("wait 20");
+        OpenPopUpZero();
         Assert.True(G.popUp[0].activeSelf);
         Assert.Equal(1, Constnt.isBanana());
         Run("click canclePopUp");
@@ -232,11 +244,7 @@ public class GameTests
     [Fact]
     public void CancelPopUpHidesItAndResumes()
     {
-        Host.Load();
-        Play();
-        G.score = 9;
-        Aim(0);
-        Run("wait 20");
+        OpenPopUpZero();
         Run("click canclePopUp");
         Assert.False(G.popUp[0].activeSelf || G.popUpCanvas.activeSelf);
         Assert.Equal(1, Time.timeScale);
@@ -306,11 +314,7 @@ public class GameTests
     [Fact]
     public void SupportEmailOpensMailAndResumes()
     {
-        Host.Load();
-        Play();
-        G.score = 9;
-        Aim(0);
-        Run("wait 20");
+        OpenPopUpZero();
         Run("click LinkHelpEMAIL");
         Assert.Contains("open mailto:support@game-help.example?subject=Question%20on%20monkey%20game", Engine.Log);
         Assert.False(G.popUp[0].activeSelf || G.popUpCanvas.activeSelf);
