@@ -797,7 +797,10 @@ public class MainScript : MonoBehaviour
         // once. Gravity 2 lets the monkey fall.
         if (!isOVER)
         {
-            monkeyDeadSound();
+            if (Constnt.getSound() != 0)
+            {
+                monkeyDeadSound();
+            }
             Handheld.Vibrate();
             isOVER = true;
             rigidBody.gravityScale = 2;
@@ -872,7 +875,10 @@ public class MainScript : MonoBehaviour
     //selection screen
     public void selectScreen()
     {
-        soundSource.PlayOneShot(click);
+        if (Constnt.getSound() == 1)
+        {
+            soundSource.PlayOneShot(click);
+        }
         mainScreen.SetActive(false);
         selection.SetActive(true);
     }
@@ -880,7 +886,10 @@ public class MainScript : MonoBehaviour
     //Help screen
     public void helpScreen()
     {
-        soundSource.PlayOneShot(click);
+        if (Constnt.getSound() == 1)
+        {
+            soundSource.PlayOneShot(click);
+        }
         help.SetActive(true);
     }
 

@@ -160,7 +160,7 @@ public class GameTests
         Vector3 cam = G.cam.transform.position;
         Die();
         Assert.Equal("GorillaDead", Anim());
-        Assert.Contains("sound gorillaDead", Engine.Log);
+        Assert.DoesNotContain("sound gorillaDead", Engine.Log);
         Assert.Contains("vibrate", Engine.Log);
         Assert.True(G.monkeys.transform.position.y < -10);
         Assert.Equal(new[] { cam.y, cam.z }, new[] { G.cam.transform.position.y, G.cam.transform.position.z });
@@ -209,6 +209,7 @@ public class GameTests
         Assert.True(int.Parse(G.timerText1.enabled ? G.timerText1.text : G.timerText2.text) >= 8);
         Run("wait 700");
         Assert.Equal("MonkeyHelmetDead", Anim());
+        Assert.Contains("sound chimpDead", Engine.Log);
         Assert.True(G.GameOver.activeSelf);
         Constnt.setThreeVisibie();
         Run("click RestartGame");
@@ -280,6 +281,8 @@ public class GameTests
         Assert.Same(G.musicOff, G.musicImg.sprite);
         Engine.Log.Clear();
         Run("click SceneChange");
+        Run("click selectScreen");
+        Run("click helpScreen");
         Assert.DoesNotContain("sound click", Engine.Log);
         Run("click onSOund");
         Assert.Equal(1, Constnt.getSound());
