@@ -19,7 +19,7 @@ public class MainScript : MonoBehaviour
     private List<GameObject> treeList = new List<GameObject>();
     private List<BananaDTO> bananaL = new List<BananaDTO>();
     float treePos;
-    private int bgIndex;
+    private int playerIndex;
     public GameObject cam, mainScreen;
     private GoogleMobileAdBanner bannerView;
     private GameObject mainTree;
@@ -109,7 +109,7 @@ public class MainScript : MonoBehaviour
             playCanvas.SetActive(true);
             showBanner();
         }
-        bgIndex = Constnt.getPlayer();
+        playerIndex = Constnt.getPlayer();
         monkeys.SetActive(true);
 
         // A background chosen on the select screen carries over through the static bgNo for one
@@ -131,10 +131,11 @@ public class MainScript : MonoBehaviour
         mainTree = trees[bgNo];
 
 
-        // bgIndex indexes animName: bgIndex % 4 is the species, and bgIndex / 4 is the outfit row.
-        monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[bgIndex]+"Stand");
-        Debug.Log(animName[bgIndex]);
-        monkeyFace[bgIndex % 4].SetActive(true);
+        // playerIndex indexes animName: playerIndex % 4 is the species, and playerIndex / 4 is the
+        // outfit row.
+        monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[playerIndex]+"Stand");
+        Debug.Log(animName[playerIndex]);
+        monkeyFace[playerIndex % 4].SetActive(true);
         rigidBody = monkeys.GetComponent<Rigidbody2D>();
         rigidBody.gravityScale = 0;
         if (Constnt.getSound() == 0)
@@ -241,7 +242,7 @@ public class MainScript : MonoBehaviour
                 // Dead animations exist only per base species with an optional Helmet suffix, so
                 // the Chef, Red and Multi tags are stripped. For example, "GorillaRed" becomes
                 // "GorillaDead" and "BaboonHelmet" becomes "BaboonHelmetDead".
-                string temp = animName[bgIndex].Replace("Chef", string.Empty).Replace("Red", string.Empty).Replace("Chef", string.Empty).Replace("Multi", string.Empty);
+                string temp = animName[playerIndex].Replace("Chef", string.Empty).Replace("Red", string.Empty).Replace("Chef", string.Empty).Replace("Multi", string.Empty);
                 monkeys.transform.GetChild(0).GetComponent<Animator>().Play(temp + "Dead");
                 StartCoroutine(Shake());
             }
@@ -255,9 +256,9 @@ public class MainScript : MonoBehaviour
         // the UI becomes visible. It is reset whenever the UI hides.
         if (UI.activeSelf && !isOnce && !isOVER)
         {
-            bgIndex = Constnt.getPlayer();
-            monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[bgIndex] + "Stand");
-            Debug.Log("here" + bgIndex);
+            playerIndex = Constnt.getPlayer();
+            monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[playerIndex] + "Stand");
+            Debug.Log("here" + playerIndex);
             isOnce = true;
         }
         if (!UI.activeSelf)
@@ -373,7 +374,7 @@ public class MainScript : MonoBehaviour
         else if (!monkeys.activeSelf)
         {
             monkeys.SetActive(true);
-            string tempAnim = animName[bgIndex] + "Stand"; 
+            string tempAnim = animName[playerIndex] + "Stand"; 
             Debug.Log(tempAnim);
             monkeys.transform.GetChild(0).GetComponent<Animator>().Play(tempAnim);
         }
@@ -531,7 +532,7 @@ public class MainScript : MonoBehaviour
                         setLevel();
                     }
                     playScore.text = score + (string.Empty);
-                    monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[bgIndex] + "Walk");
+                    monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[playerIndex] + "Walk");
                     monkeys.transform.Translate(new Vector3(0.07f, 0, 0));
                     // The walk ends once the monkey passes the next tree's x. The camera target
                     // then moves to that tree plus 2.42, the same offset SceneChange uses for the
@@ -540,21 +541,21 @@ public class MainScript : MonoBehaviour
                     {
                         isRotated = false;
                         isTouchEnd = true;
-                        monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[bgIndex] + "Stand");
+                        monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[playerIndex] + "Stand");
                         camXPos = treeList[1].transform.position.x + 2.42f;
                     }
                 }
                 else
                 {
                     if (!isOVER)
-                        monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[bgIndex] + "Walk");
+                        monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[playerIndex] + "Walk");
                     monkeys.transform.Translate(new Vector3(0.07f, 0, 0));
                     // The monkey walks past the pole tip without landing on a tree, so it falls.
                     // Shake sets isOVER, and the game-over screen opens once y < -10.
                     if (monkeys.transform.position.x > xExtent)
                     {
 
-                        string temp = animName[bgIndex].Replace("Chef", string.Empty).Replace("Red", string.Empty).Replace("Chef", string.Empty).Replace("Multi", string.Empty);
+                        string temp = animName[playerIndex].Replace("Chef", string.Empty).Replace("Red", string.Empty).Replace("Chef", string.Empty).Replace("Multi", string.Empty);
                         monkeys.transform.GetChild(0).GetComponent<Animator>().Play(temp + "Dead");
                         StartCoroutine(Shake());
                     }
@@ -900,24 +901,24 @@ public class MainScript : MonoBehaviour
             soundSource.PlayOneShot(click);
         }
         // Values 4 and above choose an outfit row, (i % 4) + 1, for the current species. For
-        // example, with player 2 and i=5, bgIndex = 2 + 4*2 = 10 ("GorillaRed"). Values 0..3 pick
-        // a plain species.
+        // example, with player 2 and i=5, playerIndex = 2 + 4*2 = 10 ("GorillaRed"). Values 0..3
+        // pick a plain species.
         if (i > 3)
         {
             i %= 4;
-            bgIndex = Constnt.getPlayer() % 4 + (4 * (i + 1));
+            playerIndex = Constnt.getPlayer() % 4 + (4 * (i + 1));
         }
         else
         {
-            bgIndex = i;
+            playerIndex = i;
         }
-        Constnt.setPlayer(bgIndex);
+        Constnt.setPlayer(playerIndex);
         for (int j = 0; j < 4; j++)
         {
             monkeyFace[j].SetActive(false);
         }
-        monkeyFace[bgIndex % 4].SetActive(true);
-        monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[bgIndex]+"Stand");
+        monkeyFace[playerIndex % 4].SetActive(true);
+        monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[playerIndex]+"Stand");
         popUp[cuurentPopUp].SetActive(false);
         popUpCanvas.SetActive(false);
         Time.timeScale = 1;
