@@ -466,8 +466,8 @@ public class MainScript : MonoBehaviour
                 // bananaL[1] is the banana on the next tree. The pole tip counts as a hit when the
                 // point (pole right edge, pole y) falls inside that banana's sprite bounds. A miss
                 // raises the banana to y=20, out of view.
-                Bounds treefab = bananaL[1].banana.GetComponent<SpriteRenderer>().bounds;
-                if (treefab.Contains(new Vector3(xExtent, pole.transform.position.y, 0)))
+                Bounds bananaBounds = bananaL[1].banana.GetComponent<SpriteRenderer>().bounds;
+                if (bananaBounds.Contains(new Vector3(xExtent, pole.transform.position.y, 0)))
                 {
                     isBananaCollided = true;
                     if (!isBanana)
@@ -511,8 +511,8 @@ public class MainScript : MonoBehaviour
                 {
                     bananaL[1].banana.transform.position = new Vector3(bananaL[1].banana.transform.position.x, 20, 0);
                 }
-                Bounds treefab1 = treeList[1].GetComponent<SpriteRenderer>().bounds;
-                if (treefab1.Contains(new Vector3(xExtent, pole.transform.position.y, 0)))
+                Bounds treeBounds = treeList[1].GetComponent<SpriteRenderer>().bounds;
+                if (treeBounds.Contains(new Vector3(xExtent, pole.transform.position.y, 0)))
                 {
                     if (!isScore)
                     {
