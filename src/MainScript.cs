@@ -161,7 +161,7 @@ public class MainScript : MonoBehaviour
 
     private void addTree()
     {
-        GameObject tree = (GameObject)Instantiate(mainTree, new Vector3(treePos, mainTree.transform.position.y, mainTree.transform.position.z), Quaternion.identity);
+        GameObject tree = Instantiate(mainTree, new Vector3(treePos, mainTree.transform.position.y, mainTree.transform.position.z), Quaternion.identity);
         tree.transform.localScale = new Vector3(prevsTreeScale, mainTree.transform.localScale.y, mainTree.transform.localScale.z);
         treeList.Add(tree);
 
@@ -174,11 +174,11 @@ public class MainScript : MonoBehaviour
         if (r1 > 7)
         {
             banDTO.type = 2;
-            banana = (GameObject)Instantiate(bananaThree, new Vector3(treePos, bananaThree.transform.position.y, bananaThree.transform.position.z), Quaternion.identity);
+            banana = Instantiate(bananaThree, new Vector3(treePos, bananaThree.transform.position.y, bananaThree.transform.position.z), Quaternion.identity);
         }
         else
         {
-            banana = (GameObject)Instantiate(bananaTree, new Vector3(treePos, bananaTree.transform.position.y, bananaTree.transform.position.z), Quaternion.identity);
+            banana = Instantiate(bananaTree, new Vector3(treePos, bananaTree.transform.position.y, bananaTree.transform.position.z), Quaternion.identity);
             banDTO.type = 1;
         }
         // The first tree's banana, and every banana before the banana feature is unlocked, is
@@ -225,13 +225,13 @@ public class MainScript : MonoBehaviour
                 {
                     timerText2.enabled = false;
                     timerText1.enabled = true;
-                    timerText1.text = (int)(timerCount) + (string.Empty);
+                    timerText1.text = ((int)timerCount).ToString();
                 }
                 else
                 {
                     timerText1.enabled = false;
                     timerText2.enabled = true;
-                    timerText2.text = (int)(timerCount) + (string.Empty);
+                    timerText2.text = ((int)timerCount).ToString();
                 }
                 // The fill goes from 1 down to 0 over timerCountFix seconds. For example, with
                 // timerCountFix 4 and 2 seconds left, the fill is 0.5.
@@ -345,10 +345,10 @@ public class MainScript : MonoBehaviour
                 GameOver.SetActive(true);
 
             }
-            overScore.text = score + (string.Empty);
-            bestScore.text = "Best: " + Constnt.getScore() + (string.Empty);
-            overBanana.text = bananaScore + (string.Empty);
-            bestBanana.text = "Best: " + Constnt.getBanana() + (string.Empty);
+            overScore.text = score.ToString();
+            bestScore.text = "Best: " + Constnt.getScore();
+            overBanana.text = bananaScore.ToString();
+            bestBanana.text = "Best: " + Constnt.getBanana();
 
             poleSprite.transform.localScale = new Vector3(poleSprite.transform.localScale.x, scale, poleSprite.transform.localScale.z);
         }
@@ -504,7 +504,7 @@ public class MainScript : MonoBehaviour
                     Color c = perfect.GetComponent<Text>().color;
                     c.a = Mathf.Lerp(perfect.GetComponent<Text>().color.a, 0, Time.deltaTime * 1.2f);
                     perfect.GetComponent<Text>().color = c;
-                    playeBanana.text = bananaScore + (string.Empty);
+                    playeBanana.text = bananaScore.ToString();
                     bananacollided = bananaL[1].banana.transform.GetChild(0).gameObject;
                 }
                 else
@@ -531,7 +531,7 @@ public class MainScript : MonoBehaviour
                         isScore = true;
                         setLevel();
                     }
-                    playScore.text = score + (string.Empty);
+                    playScore.text = score.ToString();
                     monkeys.transform.GetChild(0).GetComponent<Animator>().Play(animName[playerIndex] + "Walk");
                     monkeys.transform.Translate(new Vector3(0.07f, 0, 0));
                     // The walk ends once the monkey passes the next tree's x. The camera target
@@ -1008,7 +1008,7 @@ public class MainScript : MonoBehaviour
             counter++;
             if (GoogleMobileAd.IsInterstitialReady)
             {
-                if ((counter >= Constnt.getAdNO()))
+                if (counter >= Constnt.getAdNO())
                 {
                     GoogleMobileAd.ShowInterstitialAd();
                     counter = 0;
